@@ -275,6 +275,7 @@ namespace CaltaRia
             // same folder.
             string pathToFile = $"{temporaryDirectory}\\{TEMPORARY_FILE_NAME}{Guid.NewGuid()}{Constants.REVIT_DOCUMENT_EXTENSION}";
             document.SaveAs(pathToFile);
+            AlvifenDocumentHelper.AddTemporaryDocument(pathToFile);
             // False discards changes on close; SaveAs has already written the file.
             document.Close(false);// Paramter is responsible for saving document when closing
 
@@ -411,7 +412,7 @@ namespace CaltaRia
                     // With no match FirstOrDefault yields a default pair whose Value is null, so
                     // the association is skipped.
                     KeyValuePair<int, FamilyInstance> family = familyInstances.FirstOrDefault(family => family.Key == propertyEntity.ModuleId);
-                    PropertyHelper.SetIdentityParameters(activeDocument, new() { propertyEntity });
+                    PropertyHelper.SetIdentityParameters(activeDocument, new List<PropertyEntity> { propertyEntity });
                     if (family.Value is not null)
                     {
                         PropertyHelper.SetAssociateParameter(activeDocument, propertyEntity.Description, family.Value.Symbol);

@@ -8,7 +8,6 @@ using CaltaRia.Extensions;
 using CaltaRia.Helpers;
 using CaltaRia.Properties;
 using CaltaRia.Reader;
-using CaltaRia.Schedule;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

@@ -70,13 +70,13 @@ namespace CaltaRia.Exceptions
         /// <param name="message">The error message.</param>
         /// <param name="lineNumber">The line number where the error occurred.</param>
         public InvalidParameterException(string message, int lineNumber) : base(
-            $"{message}{Properties.Resource.EXCEPTION_AT_LINE}{lineNumber}")
+            $"{message} {string.Format(Properties.Resource.EXCEPTION_AT_LINE, lineNumber)}")
         {
             // Subclasses set the type after the base constructor, so a plain AlvifenException
             // always reports Base.
             errorType = AlvifenErrorType.InvalidParameter;
             
-            // Message already carries the resource suffix and the line number, so the stored text
+            // Message already carries the line sentence with the line number, so the stored text
             // matches what the user sees.
             parameters.Add("Message", Message);
             parameters.Add("LineNumber", lineNumber.ToString());
@@ -88,7 +88,7 @@ namespace CaltaRia.Exceptions
         /// <param name="lineNumber">The line number where the error occurred.</param>
         /// <param name="innerException">The inner exception.</param>
         public InvalidParameterException(string message, int lineNumber, Exception innerException) : base(
-            $"{message}{Properties.Resource.EXCEPTION_AT_LINE}{lineNumber}", innerException)
+            $"{message} {string.Format(Properties.Resource.EXCEPTION_AT_LINE, lineNumber)}", innerException)
         {
             // Same rule as the two-argument constructor; the inner exception only adds the cause.
             errorType = AlvifenErrorType.InvalidParameter;
@@ -108,7 +108,7 @@ namespace CaltaRia.Exceptions
         /// <param name="message">The error message.</param>
         /// <param name="lineNumber">The line number where the error occurred.</param>
         public MissingRequiredParameterException(string message, int lineNumber) : base(
-            $"{message}{Properties.Resource.EXCEPTION_AT_LINE}{lineNumber}")
+            $"{message} {string.Format(Properties.Resource.EXCEPTION_AT_LINE, lineNumber)}")
         {
             // Both constructors must set the same keys; Add throws on a duplicate key, so each key
             // is added once per instance.
@@ -124,7 +124,7 @@ namespace CaltaRia.Exceptions
         /// <param name="lineNumber">The line number where the error occurred.</param>
         /// <param name="innerException">The inner exception.</param>
         public MissingRequiredParameterException(string message, int lineNumber, Exception innerException) : base(
-            $"{message}{Properties.Resource.EXCEPTION_AT_LINE}{lineNumber}", innerException)
+            $"{message} {string.Format(Properties.Resource.EXCEPTION_AT_LINE, lineNumber)}", innerException)
         {
             errorType = AlvifenErrorType.ParameterIsMissing;
             

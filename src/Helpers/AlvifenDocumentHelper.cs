@@ -33,7 +33,7 @@ internal static class AlvifenDocumentHelper
 
     private static Logger logger = LogManager.GetCurrentClassLogger();
 
-    public static Document GetActiveDocument(UIApplication uIApplication)
+    public static Document GetActiveDocument(this UIApplication uIApplication)
     {
         uIApplication.ThrowIfNull(nameof(uIApplication));
 

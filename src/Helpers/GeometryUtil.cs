@@ -309,8 +309,8 @@ namespace CaltaRia.Helpers
             if (door.OpeningAngle != 0)
             {
                 // If the opening direction is not left the opening angle should be negative
-                var startAngle = (door.OpenDirection == OpenDirection.Left) ? 0 : (-door.OpeningAngle);
-                var endAngle = (door.OpenDirection == OpenDirection.Left) ? (door.OpeningAngle) : 0;
+                var startAngle = (door.OpenDirection == OpenDirections.Left) ? 0 : (-door.OpeningAngle);
+                var endAngle = (door.OpenDirection == OpenDirections.Left) ? (door.OpeningAngle) : 0;
 
                 // Get revolution and create door spacing
                 var revolutionDoor = CreateRevolution(familyDocument, curveArrArray, plane, curveArrArray[0][(int)door.HandleLocation] as Line, startAngle, endAngle);

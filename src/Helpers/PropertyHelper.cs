@@ -1,6 +1,5 @@
 using CaltaRia.Entities;
 using CaltaRia.Exceptions;
-using CaltaRia.Logging;
 using CaltaRia.Properties;
 using System.Collections.Generic;
 using System.Linq;

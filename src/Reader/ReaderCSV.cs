@@ -22,7 +22,7 @@ namespace CaltaRia.Reader
 
             // A file with no lines is rejected; a file of blank lines passes.
             if (!content.Any())
-                throw new ArgumentException(Resource.FILE_IS_EMPTY_MESSAGE + Path.GetFileName(filePath));
+                throw new ArgumentException(string.Format(Resource.FILE_IS_EMPTY_MESSAGE, Path.GetFileName(filePath)));
 
             T outcome = Activator.CreateInstance(typeof(T), new object[] { content.ToArray() }) as T;
 
