@@ -19,7 +19,7 @@ namespace Autodesk.Revit.ApplicationServices
         internal EventHandler<FamilyLoadedIntoDocumentEventArgs> familyLoaded;
 
         public string FamilyTemplatePath { get; set; } = string.Empty;
-        public string VersionBuild => "stand-in";
+        public string VersionBuild => typeof(Application).Assembly.GetName().Version.ToString();
         public DocumentSet Documents => new DocumentSet(documents);
         public Creation.Application Create { get; } = new Creation.Application();
 
