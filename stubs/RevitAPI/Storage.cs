@@ -97,7 +97,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             Field field = FindField(fieldName);
             Type expected = field.IsArray ? typeof(IList<>).MakeGenericType(field.ValueType) : field.ValueType;
             if (typeof(FieldType) != expected) throw new ArgumentException($"Field '{fieldName}' holds {expected}, not {typeof(FieldType)}.");
-            values[fieldName] = field.IsArray ? Activator.CreateInstance(typeof(List<>).MakeGenericType(field.ValueType), value) : value;
+            values[fieldName] = field.IsArray ? NewList(field, value) : value;
         }
 
         public FieldType Get<FieldType>(Field field) => Get<FieldType>(field?.FieldName);
@@ -106,8 +106,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             Field field = FindField(fieldName);
             if (values.TryGetValue(fieldName, out object value))
-                return field.IsArray ? (FieldType)Activator.CreateInstance(value.GetType(), value) : (FieldType)value;
-            return field.IsArray ? (FieldType)Activator.CreateInstance(typeof(List<>).MakeGenericType(field.ValueType)) : default;
+                return field.IsArray ? (FieldType)NewList(field, value) : (FieldType)value;
+            return field.IsArray ? (FieldType)NewList(field, Array.CreateInstance(field.ValueType, 0)) : default;
         }
 
         private Field FindField(string fieldName)
@@ -116,10 +116,13 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return Schema.GetField(fieldName) ?? throw new ArgumentException($"The schema has no field '{fieldName}'.");
         }
 
+        /// <summary>A new list of the field's item type holding the items, so that no caller shares a stored list.</summary>
+        private static object NewList(Field field, object items) => Activator.CreateInstance(typeof(List<>).MakeGenericType(field.ValueType), items);
+
         internal Entity Copy()
         {
             var copy = new Entity(Schema);
-            foreach (var pair in values) copy.values[pair.Key] = pair.Value is System.Collections.IList ? Activator.CreateInstance(pair.Value.GetType(), pair.Value) : pair.Value;
+            foreach (var pair in values) copy.values[pair.Key] = Schema.GetField(pair.Key).IsArray ? NewList(Schema.GetField(pair.Key), pair.Value) : pair.Value;
             return copy;
         }
     }
