@@ -85,9 +85,9 @@ namespace CaltaRia.Helpers
             {
                 tx.Start();
 
-                var sketchPlane = GetSketchPlane(familyDocument);
-                // The sketch plane from GetSketchPlane is normal to X, while the rectangle lies at
-                // constant Z; the profile and the sketch plane are not in the same plane.
+                // The sketch plane is normal to Z and passes through the module origin, so the
+                // rectangle at constant Z lies in it.
+                var sketchPlane = GetSketchPlane(familyDocument, origin);
                 extrusion = familyDocument.FamilyCreate.NewExtrusion(true, curveArray, sketchPlane, size.Z);
 
                 tx.Commit();
@@ -287,10 +287,9 @@ namespace CaltaRia.Helpers
         /// <summary>
         /// For Extrusion function
         /// </summary>
-        private static SketchPlane GetSketchPlane(Document document)
+        private static SketchPlane GetSketchPlane(Document document, XYZ origin)
         {
             Plane? plane = null;
-            XYZ origin = new XYZ(0, 0, 0);
             XYZ normal = new XYZ(1, 0, 0);
             XYZ xVector = new XYZ(0, 1, 0);
             XYZ yVector = new XYZ(0, 0, 1);

@@ -377,8 +377,14 @@ namespace Autodesk.Revit.Creation
 
         internal FamilyItemFactory(Document document) { this.document = document; }
 
-        public Extrusion NewExtrusion(bool isSolid, CurveArrArray profile, SketchPlane sketchPlane, double end) =>
-            new Extrusion(document, SolidBuilder.Extrude(profile, sketchPlane.GetPlane().Normal, end));
+        public Extrusion NewExtrusion(bool isSolid, CurveArrArray profile, SketchPlane sketchPlane, double end)
+        {
+            // As in the host, the profile must lie in the sketch plane.
+            Plane plane = sketchPlane.GetPlane();
+            if (profile.SelectMany(loop => loop).Any(c => Math.Abs((c.GetEndPoint(0) - plane.Origin).DotProduct(plane.Normal)) > 1e-9))
+                throw new ArgumentException("The profile is not in the sketch plane.");
+            return new Extrusion(document, SolidBuilder.Extrude(profile, plane.Normal, end));
+        }
 
         public Revolution NewRevolution(bool isSolid, CurveArrArray profile, SketchPlane sketchPlane, Line axis, double startAngle, double endAngle) =>
             new Revolution(document, SolidBuilder.Revolve(profile, axis, startAngle, endAngle));
