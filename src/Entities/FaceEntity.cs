@@ -28,7 +28,7 @@ namespace CaltaRia.Entities
             {
                 throw new System.FormatException(Properties.Resource.FILE_FACE_ID_INCORRECT_VALUE_ERROR_MESSAGE);
             }
-            // LineNumber is never set here, so a face always reports zero.
+            LineNumber = rowNumber;
             ModuleID = moduleId;
             ConnectorEntities.Add(new ConnectorEntity(arrData, rowNumber));
         }

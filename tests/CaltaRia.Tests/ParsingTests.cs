@@ -45,7 +45,7 @@ public class ParsingTests
         Assert.Equal(-1.0, m.PosY, 9);
 
         var f = Assert.Single(data.Faces);
-        Assert.Equal((FaceType.XBasis, 7), (f.FaceType, f.ModuleID));
+        Assert.Equal((FaceType.XBasis, 7, 4), (f.FaceType, f.ModuleID, f.LineNumber));
         var c = Assert.Single(f.ConnectorEntities);
         Assert.Equal((7, ConnectorType.Ducts, ConnectorShape.Round, "Supply", 1, 2, 3, 4),
             (c.ModuleId, c.Type, c.Shape, c.Description, c.FlowConfiguration, c.Direction, c.SystemClassification, c.LineNumber));
