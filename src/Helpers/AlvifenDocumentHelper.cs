@@ -122,9 +122,9 @@ internal static class AlvifenDocumentHelper
             {
                 var name = Path.GetFileNameWithoutExtension(doc);
                 var directory = Path.GetDirectoryName(doc);
-                // Deletes every file whose name starts with the stem. For example, "x.rfa" also
-                // removes "x.0001.rfa" and "xy.txt" in the same folder.
-                var newFiles = Directory.EnumerateFiles(directory, name + "*")
+                // Deletes the file and its backups: "x.rfa" also removes "x.0001.rfa", but not
+                // "xy.txt" in the same folder.
+                var newFiles = Directory.EnumerateFiles(directory, name + ".*")
                     .ToList();
                 newFiles.ForEach(x => File.Delete(x));
                 temporaryFiles.Remove(doc);

@@ -123,12 +123,12 @@ public class EventSubscriberTests : IClassFixture<SubscribedSession>
     }
 
     [Fact]
-    public void ApplicationClosing_DeletesTheTemporaryFileAndItsSiblingsOnly()
+    public void ApplicationClosing_DeletesTheTemporaryFileAndItsBackupsOnly()
     {
         string folder = Path.Combine(Path.GetTempPath(), "caltaria-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        string[] removed = { "unit.rfa", "unit.0001.rfa", "unit_backup.txt" };
-        foreach (string name in removed.Append("other.rfa"))
+        string[] removed = { "unit.rfa", "unit.0001.rfa" };
+        foreach (string name in removed.Append("other.rfa").Append("unit_notes.txt"))
             File.WriteAllText(Path.Combine(folder, name), name);
         AlvifenDocumentHelper.AddTemporaryDocument(Path.Combine(folder, "unit.rfa"));
 
@@ -136,7 +136,7 @@ public class EventSubscriberTests : IClassFixture<SubscribedSession>
         {
             host.Session.RaiseApplicationClosing();
 
-            Assert.Equal(new[] { "other.rfa" }, Directory.GetFiles(folder).Select(Path.GetFileName));
+            Assert.Equal(new[] { "other.rfa", "unit_notes.txt" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
         }
         finally
         {
