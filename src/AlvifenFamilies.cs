@@ -92,9 +92,8 @@ namespace CaltaRia
         {
             List<DocumentData> documentPathItemsModuleIds = new List<DocumentData>();
 
-            // Each module gets its own family document; a module whose geometry calls throw
-            // outside the try blocks stops the whole loop and leaves earlier temporary files on
-            // disk.
+            // Each module gets its own family document; a module whose box cannot be built stops
+            // the whole loop, and earlier temporary files stay on disk until the clean-up.
             foreach (ModuleEntity module in data.Modules)
             {
                 logger.Info($"Beginning to create module {module.ComponentID}.");
@@ -103,10 +102,21 @@ namespace CaltaRia
                 familyDoc = GetNewFamilyDocument();
 
                 logger.Info("Creating module extrusion.");
-                Extrusion module_geometry = GeometryUtil.CreateModuleExtrusion(familyDoc, module);
+                Extrusion module_geometry;
+                IDictionary<FaceType, PlanarFace> module_faces;
+                try
+                {
+                    module_geometry = GeometryUtil.CreateModuleExtrusion(familyDoc, module);
 
-                IDictionary<FaceType, PlanarFace> module_faces = FaceUtil.CreateGeometryFaceMap
-                    (GeometryElementUtil.GetGeometryElement(familyDoc, module_geometry));
+                    module_faces = FaceUtil.CreateGeometryFaceMap
+                        (GeometryElementUtil.GetGeometryElement(familyDoc, module_geometry));
+                }
+                catch
+                {
+                    // The family document is not left open when its module fails.
+                    familyDoc.Close(false);
+                    throw;
+                }
 
                 logger.Info("Creating connectors extrusions.");
                 foreach (FaceEntity face in data.Faces.Where(p => p.ModuleID == module.ComponentID))
@@ -344,12 +354,12 @@ namespace CaltaRia
         /// <param name="data">Parsed data from the inputfile.</param>
         private void CreateInstancesAndConnectors(IEnumerable<DocumentData> familyDocuments, AlvifenData data)
         {
-            // Kept outside the loop, so a document whose load fails reuses the previous module's
-            // symbol for its connectors.
-            FamilySymbol symbol = null;
             Family familyDocument;
             foreach (DocumentData document in familyDocuments)
             {
+                // Declared per document, so a document whose load fails gets no connectors instead
+                // of the previous module's symbol.
+                FamilySymbol symbol = null;
                 using (Transaction transaction = new Transaction(activeDocument, Resource.LOAD_FAMILY_DOCUMENT_TRANSACTION_NAME))
                 {
                     transaction.Start();

@@ -11,6 +11,7 @@ using CaltaRia.Enumeration;
 using CaltaRia.Exceptions;
 using CaltaRia.Helpers;
 using CaltaRia.Properties;
+using CaltaRia.Reader;
 using Xunit;
 
 namespace CaltaRia.Tests;
@@ -133,6 +134,27 @@ public class CreateAirTerminalTests
         Assert.Equal(families.Select(f => f.Name), savedPaths.Select(p => Path.GetFileNameWithoutExtension(p.Split('\\', '/').Last())));
         Assert.All(savedPaths, p => Assert.StartsWith(AlvifenExternalApplication.TempDirectory, p));
         Assert.All(savedPaths, p => Assert.False(File.Exists(p), p));
+    }
+
+    [Fact]
+    public void LoadFamiles_AModuleWhoseFamilyFailsToLoadGetsNoConnectors()
+    {
+        UIApplication ui = TestHost.NewSession();
+        Document doc = TestHost.NewFamilyDocument(ui);
+        // Two equal modules with a connector each at the same place.
+        string input = TestHost.WriteInput("1;1;10;1000;800;600;0;0;0", "1;2;10;1000;800;600;0;0;0",
+            "2;1;1;20;Rectangle;3;300;200;100;100;150;Supply;1;1;1;3600", "2;2;1;20;Rectangle;3;300;200;100;100;150;Exhaust;1;2;3;1800");
+        AlvifenData data = ReaderCSV.Deserialize<AlvifenData>(input);
+        var alvifen = new AlvifenFamilies(ui, doc, input, AlvifenExternalApplication.TempDirectory);
+        List<DocumentData> documents = alvifen.CreateFamiliesDocument(data);
+        File.Delete(documents[1].PathToFile);
+
+        alvifen.LoadFamiles(documents, data);
+
+        // Module 2's connector is not put on module 1's family.
+        Assert.Single(doc.Elements.OfType<Family>(), f => f != doc.OwnerFamily);
+        Assert.Equal("Supply", Assert.Single(doc.Elements.OfType<ConnectorElement>())
+            .get_Parameter(BuiltInParameter.RBS_CONNECTOR_LOW_END_PARAM).AsString());
     }
 
     [Fact]
