@@ -37,8 +37,7 @@ public class AlvifenExternalApplication: IExternalApplication
 
     public Result OnStartup(UIControlledApplication application)
     {
-        // Runs first so that later startup steps can log; if it fails, logger stays null and the
-        // Info call below throws.
+        // Runs first so that later startup steps can log; if it fails, the logger is still set.
         InitLogger();
         logger.Info($"\r\n===============================================================\r\n" +
             $"Connected to Revit. \r\nRevit Version: {application.ControlledApplication.VersionBuild}\u200B\u200B\u200B\u200B\u200B\u200B\u200B\r\n" +
@@ -161,7 +160,7 @@ public class AlvifenExternalApplication: IExternalApplication
                          "${message}|" +                                            //           сообщение|
                          "${exception:format=ToString}",                            //           ошибка
                 ArchiveAboveSize = 10485760,                                        // Задание максимального размера файла
-                ArchiveFileName = "Debug.{####}.log",                               // Формат сохраняемых файлов
+                ArchiveFileName = Path.Combine(TempDirectory, "Debug.{####}.log"),  // Формат сохраняемых файлов
                 ArchiveNumbering = ArchiveNumberingMode.Sequence,                   // Синтаксис сохраняемых файлов
             };
 
@@ -180,7 +179,11 @@ public class AlvifenExternalApplication: IExternalApplication
 
             logger = LogManager.GetCurrentClassLogger();
         }
-        catch (Exception) { }
+        catch (Exception e)
+        {
+            logger = LogManager.GetCurrentClassLogger();
+            logger.Error(e);
+        }
     }
     #endregion
 }

@@ -67,9 +67,10 @@ namespace CaltaRia.Entities
 
                 throw new FormatException(Properties.Resource.FILE_PARAMETER_FORMAT_ERROR_MESSAGE, exception);
             }
-            catch (OverflowException exception)
+            catch (Exception exception) when (exception is OverflowException or ArgumentException)
             {
-                // Numbers out of range are reported as the same format error as bad text.
+                // Numbers out of range and unknown shape names are reported as the same format
+                // error as bad text.
                 throw new FormatException(Properties.Resource.FILE_PARAMETER_FORMAT_ERROR_MESSAGE, exception);
             }
         }

@@ -109,10 +109,18 @@ namespace CaltaRia.Entities
             // zero.
             if (arrData.Length != 10) return;
 
-            // Case-insensitive parse; an unknown name throws ArgumentException, which is not
-            // wrapped here.
-            var isCorrectOpenDirection = System.Enum.Parse(typeof(OpenDirections), arrData[7], true);
-            var isCorrectHandleLocation = System.Enum.Parse(typeof(HandleLocations), arrData[8], true);
+            // Case-insensitive parse; an unknown name gives the same format error as an undefined
+            // value.
+            object isCorrectOpenDirection, isCorrectHandleLocation;
+            try
+            {
+                isCorrectOpenDirection = System.Enum.Parse(typeof(OpenDirections), arrData[7], true);
+                isCorrectHandleLocation = System.Enum.Parse(typeof(HandleLocations), arrData[8], true);
+            }
+            catch (System.ArgumentException exception)
+            {
+                throw new System.FormatException(Properties.Resource.FILE_DOOR_PROPERTIES_INCORRECT_VALUE_ERROR_MESSAGE, exception);
+            }
 
             if (typeof(OpenDirections).IsEnumDefined(isCorrectOpenDirection) &&
                 typeof(HandleLocations).IsEnumDefined(isCorrectHandleLocation))
