@@ -147,6 +147,8 @@ public class AlvifenExternalApplication: IExternalApplication
     /// </summary>
     private static void InitLogger()
     {
+        // Set before the configuration, which it picks up once loaded, so a failure can be logged.
+        logger = LogManager.GetCurrentClassLogger();
         try
         {
             // Конфигурация файла логов
@@ -176,12 +178,9 @@ public class AlvifenExternalApplication: IExternalApplication
             // Loggers created before this call, such as the static one in AlvifenEventSubscriber,
             // pick up the new configuration.
             LogManager.ReconfigExistingLoggers();
-
-            logger = LogManager.GetCurrentClassLogger();
         }
         catch (Exception e)
         {
-            logger = LogManager.GetCurrentClassLogger();
             logger.Error(e);
         }
     }
