@@ -50,7 +50,7 @@ internal static class AlvifenEventSubscriber
         application.ApplicationClosing += OnApplicationClosing;
 
         application.ControlledApplication.DocumentOpened += OnDocumentOpened;
-        application.ControlledApplication.DocumentCreated += OnDcoumentCreated;
+        application.ControlledApplication.DocumentCreated += OnDocumentCreated;
         application.ViewActivated += OnViewActivated;
 
         application.ControlledApplication.FamilyLoadedIntoDocument += OnFamilyLoadedIntoDocument;
@@ -68,7 +68,7 @@ internal static class AlvifenEventSubscriber
         application.ApplicationClosing -= OnApplicationClosing;
 
         application.ControlledApplication.DocumentOpened -= OnDocumentOpened;
-        application.ControlledApplication.DocumentCreated -= OnDcoumentCreated;
+        application.ControlledApplication.DocumentCreated -= OnDocumentCreated;
         application.ViewActivated -= OnViewActivated;
 
         application.ControlledApplication.FamilyLoadedIntoDocument -= OnFamilyLoadedIntoDocument;
@@ -119,7 +119,7 @@ internal static class AlvifenEventSubscriber
     /// <summary>
     /// Обработчик события создания документа Revit.
     /// </summary>
-    private static void OnDcoumentCreated(object sender, DocumentCreatedEventArgs e)
+    private static void OnDocumentCreated(object sender, DocumentCreatedEventArgs e)
     {
         logger.Info("Document " + e.Document.PathName + " is created.");
         UpdateButtonsAccessibility(e.Document);

@@ -75,11 +75,11 @@ namespace CaltaRia
         public void BuildProject(AlvifenData data)
         {
             // Every module is built and saved before anything is loaded, so the temporary files
-            // must all exist until LoadFamiles deletes them.
+            // must all exist until LoadFamilies deletes them.
             List<DocumentData> documentsData = CreateFamiliesDocument(data);
             if (documentsData.Any())
             {
-                LoadFamiles(documentsData, data);
+                LoadFamilies(documentsData, data);
             }
         }
 
@@ -102,14 +102,14 @@ namespace CaltaRia
                 familyDoc = GetNewFamilyDocument();
 
                 logger.Info("Creating module extrusion.");
-                Extrusion module_geometry;
-                IDictionary<FaceType, PlanarFace> module_faces;
+                Extrusion moduleGeometry;
+                IDictionary<FaceType, PlanarFace> moduleFaces;
                 try
                 {
-                    module_geometry = GeometryUtil.CreateModuleExtrusion(familyDoc, module);
+                    moduleGeometry = GeometryUtil.CreateModuleExtrusion(familyDoc, module);
 
-                    module_faces = FaceUtil.CreateGeometryFaceMap
-                        (GeometryElementUtil.GetGeometryElement(familyDoc, module_geometry));
+                    moduleFaces = FaceUtil.CreateGeometryFaceMap
+                        (GeometryElementUtil.GetGeometryElement(familyDoc, moduleGeometry));
                 }
                 catch
                 {
@@ -129,22 +129,22 @@ namespace CaltaRia
                             // Throws KeyNotFoundException, which is caught below, when the module
                             // extrusion has no face of the connector's face type.
                             Extrusion? connectorExtrusion = GeometryUtil.CreateConnectorGeometry(familyDoc, connector, face.FaceType,
-                                module_faces[face.FaceType]);
+                                moduleFaces[face.FaceType]);
                             if (connectorExtrusion != null)
                             {
                                 // If face was created by default left extruion, we can't obtain the origin here.
-                                IDictionary<FaceType, PlanarFace> connectorFaceType = FaceUtil.CreateGeometryFaceMap(
+                                IDictionary<FaceType, PlanarFace> connectorFaces = FaceUtil.CreateGeometryFaceMap(
                                     GeometryElementUtil.GetGeometryElement(familyDoc, connectorExtrusion));
                                 // When the connector extrusion has no face of this type the origin
                                 // stays null and the connector is created later without an
                                 // explicit origin.
-                                connector.ConnectorOrigin = connectorFaceType.ContainsKey(face.FaceType) ?
-                                    connectorFaceType[face.FaceType]?.Origin :
+                                connector.ConnectorOrigin = connectorFaces.ContainsKey(face.FaceType) ?
+                                    connectorFaces[face.FaceType]?.Origin :
                                     null;
 
                             }
                             else
-                                connector.ConnectorOrigin = module_faces[face.FaceType].Origin;
+                                connector.ConnectorOrigin = moduleFaces[face.FaceType].Origin;
                         }
                         catch (Exception ex)
                         {
@@ -165,7 +165,7 @@ namespace CaltaRia
                         // Add throws on a door that appears twice in the list, and the catch
                         // reports it like a geometry error.
                         doorGeometries.Add(door, GeometryUtil.CreateDoorGeometry(familyDoc, door,
-                            module_faces[door.FaceType]));
+                            moduleFaces[door.FaceType]));
                     }
                     catch (Exception ex)
                     {
@@ -226,7 +226,7 @@ namespace CaltaRia
         /// </summary>
         /// <param name="familyDocuments">Path to loadable documents</param>
         /// <param name="data">Parsed data from the inputfile.</param>
-        public void LoadFamiles(List<DocumentData> familyDocuments, AlvifenData data)
+        public void LoadFamilies(List<DocumentData> familyDocuments, AlvifenData data)
         {
             // The schema steps run in this order: the file path is written first, then instances,
             // connectors and parameters add ids, and only afterwards are the ids stored.
@@ -260,7 +260,7 @@ namespace CaltaRia
         /// <returns>New family document</returns>
         private Document GetNewFamilyDocument()
         {
-            Document FamilyDoc = null;
+            Document familyDocument = null;
 
             // Get template directory
             string pathToFamilyTemplateDirectory = AlvifenDocumentHelper.GetTemplateDirectory(uIApplication);
@@ -269,10 +269,10 @@ namespace CaltaRia
             using (Transaction transaction = new Transaction(activeDocument, Resource.NEW_FAMILY_DOC_TRANSACTION_NAME))
             {
                 transaction.Start();
-                FamilyDoc = uIApplication.Application.NewFamilyDocument(pathToFamilyTemplateDirectory);
+                familyDocument = uIApplication.Application.NewFamilyDocument(pathToFamilyTemplateDirectory);
                 transaction.Commit();
             }
-            return FamilyDoc;
+            return familyDocument;
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace CaltaRia
         /// <param name="data">Parsed data from the inputfile.</param>
         private void CreateInstancesAndConnectors(IEnumerable<DocumentData> familyDocuments, AlvifenData data)
         {
-            Family familyDocument;
+            Family family;
             foreach (DocumentData document in familyDocuments)
             {
                 // Declared per document, so a document whose load fails gets no connectors instead
@@ -365,10 +365,10 @@ namespace CaltaRia
                     transaction.Start();
                     // LoadFamily returns false, for example, when an equal family is already
                     // loaded, and then nothing is placed.
-                    if (activeDocument.LoadFamily(document.PathToFile, out familyDocument))
+                    if (activeDocument.LoadFamily(document.PathToFile, out family))
                     {
-                        elementsIdToSchema.Add(familyDocument.Id.GetIntegerValue());
-                        ISet<ElementId> typeIds = familyDocument.GetFamilySymbolIds();
+                        elementsIdToSchema.Add(family.Id.GetIntegerValue());
+                        ISet<ElementId> typeIds = family.GetFamilySymbolIds();
 
                         if (typeIds.Count != 0)
                         {
@@ -376,7 +376,7 @@ namespace CaltaRia
                             XYZ point = new XYZ(0, 0, 0);
                             foreach (ElementId typeId in typeIds)
                             {
-                                symbol = familyDocument.Document.GetElement(typeId) as FamilySymbol;
+                                symbol = family.Document.GetElement(typeId) as FamilySymbol;
 
                                 if (!symbol.IsActive)
                                     symbol.Activate();

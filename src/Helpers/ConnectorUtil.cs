@@ -147,8 +147,8 @@ internal static class ConnectorUtil
                 parameter = connectorElement.get_Parameter(BuiltInParameter.RBS_DUCT_FLOW_PARAM); //FLOW
                 // Flow is read as cubic metres per hour and converted to Revit internal units
                 // before being stored.
-                var metersPerSecond = UnitsHelper.ConvertToInternal(connector.Flow, UnitTypeId.CubicMetersPerHour);
-                parameter?.Set(metersPerSecond);
+                var ductFlow = UnitsHelper.ConvertToInternal(connector.Flow, UnitTypeId.CubicMetersPerHour);
+                parameter?.Set(ductFlow);
 
                 break;
             case ConnectorType.Pipe:
@@ -170,10 +170,10 @@ internal static class ConnectorUtil
 
                 // Flow is divided by 60 to go from per hour to per minute, e.g. 120 → 2 L/min. The
                 // result is then converted to internal units.
-                var liters = GetLitersPerMinute(connector.Flow);
-                var lpm = UnitsHelper.ConvertToInternal(liters, UnitTypeId.LitersPerMinute);
+                var litersPerMinute = GetLitersPerMinute(connector.Flow);
+                var pipeFlow = UnitsHelper.ConvertToInternal(litersPerMinute, UnitTypeId.LitersPerMinute);
 
-                parameter?.Set(lpm);
+                parameter?.Set(pipeFlow);
 
                 break;
         }

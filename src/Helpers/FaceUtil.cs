@@ -23,7 +23,7 @@ internal static class FaceUtil
             .ToDictionary(x => x.Key, x => x.Value);
     }
 
-    public static PlanarFace GetFace(FaceType face, IEnumerable<PlanarFace> planarFaces,
+    public static PlanarFace GetFace(FaceType faceType, IEnumerable<PlanarFace> planarFaces,
         XYZ origin = null)
     {
         planarFaces.ThrowIfNull(nameof(planarFaces));
@@ -31,7 +31,7 @@ internal static class FaceUtil
         PlanarFace planarFace = null;
         XYZ normal = XYZ.BasisZ;
 
-        switch (face)
+        switch (faceType)
         {
             case FaceType.XBasisNegative:
                 normal = -XYZ.BasisX;

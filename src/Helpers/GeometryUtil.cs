@@ -55,7 +55,7 @@ namespace CaltaRia.Helpers
 
             // Height and width are passed as dimX and dimY in swapped order, matching the
             // connector rectangle, so DimY runs along U and DimX along V.
-            CurveArrArray? curveArray = CreateRectanglarCurveArrArray(face, door.DimY, door.DimX, door.PosY, door.PosX);
+            CurveArrArray? curveArray = CreateRectangularCurveArrArray(face, door.DimY, door.DimX, door.PosY, door.PosX);
             if (curveArray == null)
                 return null;
 
@@ -78,7 +78,7 @@ namespace CaltaRia.Helpers
             var origin = new XYZ(module.PosX, module.PosY, module.PosZ);
             var size = new XYZ(module.DimX, module.DimY, module.DimZ);
 
-            var curveArray = CreateRectanglarCurveArrArray(origin.X, origin.Y, origin.Z, size.X, size.Y);
+            var curveArray = CreateRectangularCurveArrArray(origin.X, origin.Y, origin.Z, size.X, size.Y);
 
             Extrusion? extrusion = null;
             using (Transaction tx = new Transaction(familyDocument, Resource.CREATE_EXTRUSION_TRANSACTION_NAME))
@@ -173,7 +173,7 @@ namespace CaltaRia.Helpers
         /// Closed loop p1 to p2 to p3 to p4 and back to p1 at height z; for example, x=0, y=0 with
         /// lengths 2 and 3 gives corners (0,0), (2,0), (2,3) and (0,3).
         /// </summary>
-        private static CurveArrArray CreateRectanglarCurveArrArray(double x, double y, double z, double lengthX, double lengthY)
+        private static CurveArrArray CreateRectangularCurveArrArray(double x, double y, double z, double lengthX, double lengthY)
         {
             CurveArrArray curveArrArray = new CurveArrArray();
             CurveArray curveArray = new CurveArray();
@@ -196,7 +196,7 @@ namespace CaltaRia.Helpers
         /// Positions are offsets from the bottom-left of the face's UV box; the loop order is p1,
         /// then +V, then +U+V, then +U, and edge index i runs from point i+1.
         /// </summary>
-        private static CurveArrArray CreateRectanglarCurveArrArray(PlanarFace face, double dimX, double dimY, double posX, double posY)
+        private static CurveArrArray CreateRectangularCurveArrArray(PlanarFace face, double dimX, double dimY, double posX, double posY)
         {
             UV boundingBoxBottomLeft = face.GetBoundingBox().GetBottomLeft();
             UV origin = new(boundingBoxBottomLeft.U + posX, boundingBoxBottomLeft.V + posY);
@@ -290,10 +290,10 @@ namespace CaltaRia.Helpers
         private static SketchPlane GetSketchPlane(Document document, XYZ origin)
         {
             Plane? plane = null;
-            XYZ normal = new XYZ(1, 0, 0);
-            XYZ xVector = new XYZ(0, 1, 0);
-            XYZ yVector = new XYZ(0, 0, 1);
-            plane = Plane.Create(new Frame(origin, normal, xVector, yVector));
+            XYZ xVector = XYZ.BasisX;
+            XYZ yVector = XYZ.BasisY;
+            XYZ normal = XYZ.BasisZ;
+            plane = Plane.Create(new Frame(origin, xVector, yVector, normal));
             SketchPlane sketchPlane = SketchPlane.Create(document, plane);
 
             return sketchPlane;
@@ -323,7 +323,7 @@ namespace CaltaRia.Helpers
         {
             return connector.Shape switch
             {
-                ConnectorShape.Rectangle => CreateRectanglarCurveArrArray(face, connector.DimY, connector.DimX, connector.PosY, connector.PosX),
+                ConnectorShape.Rectangle => CreateRectangularCurveArrArray(face, connector.DimY, connector.DimX, connector.PosY, connector.PosX),
                 ConnectorShape.Round => CreateRoundCurveArrArray(face, connector.DimX, connector.PosY, connector.PosX),
                 ConnectorShape.Oval => CreateOvalCurveArrArray(face, connector.DimY, connector.DimX, connector.PosY, connector.PosX),
                 _ => null,

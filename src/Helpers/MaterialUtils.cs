@@ -82,7 +82,7 @@ namespace CaltaRia.Helpers
                 material.AppearanceAssetId = materialAppearanceAsset.Duplicate($"{materialName}Asset").Id;
 
                 var color = new Color(red, green, blue);
-                SetDiffuseColorAndTransparancy(material, color, alpha);
+                SetDiffuseColorAndTransparency(material, color, alpha);
 
                 tx.Commit();
                 return material;
@@ -114,7 +114,7 @@ namespace CaltaRia.Helpers
                 var geometryElement = GeometryElementUtil.GetGeometryElement(document, form);
                 foreach (Solid solid in geometryElement.OfType<Solid>())
                 {
-                    var faceEntitys = data?.Faces
+                    var faceConnectors = data?.Faces
                         .Where(p => p.ModuleID == module?.ComponentID)
                         .SelectMany(x => x.ConnectorEntities.Select(conn => new
                         {
@@ -125,7 +125,7 @@ namespace CaltaRia.Helpers
                     // The faces are materialised once, so the lookup and Except both work on the
                     // same Face objects.
                     var allFaces = solid.Faces.GetEnumerator().SaveRest<Face>();
-                    var modelFaces = faceEntitys?.Select(x =>
+                    var modelFaces = faceConnectors?.Select(x =>
                                                     FaceUtil.GetFace(x.FaceData.FaceType, allFaces.OfType<PlanarFace>(), x.ConnectorEntity.ConnectorOrigin));
                     if (modelFaces == null)
                         modelFaces = Enumerable.Empty<PlanarFace>();
@@ -152,7 +152,7 @@ namespace CaltaRia.Helpers
         /// <summary>
         /// Set diffuse color and transparency
         /// </summary>
-        private static void SetDiffuseColorAndTransparancy(Material material, Color color, double transparency)
+        private static void SetDiffuseColorAndTransparency(Material material, Color color, double transparency)
         {
             ElementId materialAppearanceAssetId = material.AppearanceAssetId;
 

@@ -19,7 +19,7 @@ namespace CaltaRia.Helpers
         /// Returns false instead of throwing when the schema is not registered in this session, the
         /// family is null, it has no entity, or the stored path is empty.
         /// </summary>
-        public static bool IsFamilySchemaExist(Family familyDocument)
+        public static bool IsFamilySchemaExist(Family family)
         {
             Schema schema = GetFamilySchema();
             if (schema == null)
@@ -29,14 +29,14 @@ namespace CaltaRia.Helpers
 
             // A null family makes the conditional access yield null, and the IsValid check below
             // then reports false.
-            Entity entity = familyDocument?.GetEntity(schema);
+            Entity entity = family?.GetEntity(schema);
             if (entity?.IsValid() != true)
             {
                 return false;
             }
 
-            string davinciPath = entity.Get<string>(schema.GetField("FilePath"));
-            if (string.IsNullOrEmpty(davinciPath))
+            string filePath = entity.Get<string>(schema.GetField("FilePath"));
+            if (string.IsNullOrEmpty(filePath))
             {
                 return false;
             }
@@ -48,9 +48,9 @@ namespace CaltaRia.Helpers
         /// Throws when the schema, the entity or a non-empty path is missing, so call
         /// IsFamilySchemaExist first if absence is expected.
         /// </summary>
-        public static string GetFamilySchemaFilePath(Family familyDocument)
+        public static string GetFamilySchemaFilePath(Family family)
         {
-            KeyValuePair<Schema, Entity> schemaData = GetFamilySchemaData(familyDocument);
+            KeyValuePair<Schema, Entity> schemaData = GetFamilySchemaData(family);
             Schema schema = schemaData.Key;
             Entity documentSchema = schemaData.Value;
             string filePath = documentSchema.Get<string>(schema.GetField("FilePath"));
@@ -66,9 +66,9 @@ namespace CaltaRia.Helpers
         /// Throws when the schema or entity is missing; an entity saved only through
         /// SetFamilyEntity has no list set.
         /// </summary>
-        public static IList<int> GetFamilySchemaElementsId(Family familyDocument)
+        public static IList<int> GetFamilySchemaElementsId(Family family)
         {
-            KeyValuePair<Schema, Entity> schemaData = GetFamilySchemaData(familyDocument);
+            KeyValuePair<Schema, Entity> schemaData = GetFamilySchemaData(family);
             Schema schema = schemaData.Key;
             Entity documentSchema = schemaData.Value;
             IList<int> elementsId = documentSchema.Get<IList<int>>(schema.GetField("ElementsId"));
@@ -80,29 +80,29 @@ namespace CaltaRia.Helpers
         /// Writes only the path and leaves ElementsId unset, replacing any entity already stored
         /// under this schema on the family.
         /// </summary>
-        public static void SetFamilyEntity(Family familyDocument, string pathToFile)
+        public static void SetFamilyEntity(Family family, string pathToFile)
         {
             Entity entity = GetFamilyEntity();
             entity.Set<string>("FilePath", pathToFile);
 
-            familyDocument.SetEntity(entity);
+            family.SetEntity(entity);
         }
 
         /// <summary>
         /// The old entity is removed before the new one is set, so nothing from the previous path
         /// or list survives. Needs an open transaction on the family's document.
         /// </summary>
-        public static void UpdateFamilyEntity(Family familyDocument, string pathToFile, IList<int> elementsId)
+        public static void UpdateFamilyEntity(Family family, string pathToFile, IList<int> elementsId)
         {
             // Throws if the schema is not yet registered, so the first write for a session must go
             // through SetFamilyEntity.
-            ClearFamilySchema(familyDocument);
+            ClearFamilySchema(family);
 
             Entity entity = GetFamilyEntity();
             entity.Set("FilePath", pathToFile);
             entity.Set("ElementsId", elementsId);
 
-            familyDocument.SetEntity(entity);
+            family.SetEntity(entity);
         }
 
         /// <summary>
@@ -126,12 +126,12 @@ namespace CaltaRia.Helpers
             return entity;
         }
 
-        private static KeyValuePair<Schema, Entity> GetFamilySchemaData(Family familyDocument)
+        private static KeyValuePair<Schema, Entity> GetFamilySchemaData(Family family)
         {
             Schema schema = GetFamilySchema();
             schema.ThrowIfNull(nameof(schema));
 
-            Entity documentSchema = GetDocumentSchema(familyDocument, schema);
+            Entity documentSchema = GetDocumentSchema(family, schema);
 
             return new KeyValuePair<Schema, Entity>(schema, documentSchema);
         }
@@ -151,12 +151,12 @@ namespace CaltaRia.Helpers
             return documentSchema;
         }
 
-        private static void ClearFamilySchema(Family familyDocument)
+        private static void ClearFamilySchema(Family family)
         {
             Schema schema = GetFamilySchema();
             schema.ThrowIfNull(nameof(schema));
 
-            familyDocument.DeleteEntity(schema);
+            family.DeleteEntity(schema);
         }
 
         private static Schema CreateFamilySchema()

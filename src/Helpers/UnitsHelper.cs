@@ -12,7 +12,7 @@ namespace CaltaRia.Helpers
         /// Keys are integer unit codes, each mapped to its ForgeTypeId. Every key appears once, or
         /// the static initializer throws on a duplicate and the whole class becomes unusable.
         /// </summary>
-        private static Dictionary<int, ForgeTypeId> displayUnitsToForgetTypeIdMap = new Dictionary<int, ForgeTypeId>()
+        private static Dictionary<int, ForgeTypeId> displayUnitsToForgeTypeIdMap = new Dictionary<int, ForgeTypeId>()
         {
             { -1, UnitTypeId.Custom },
             { 0, UnitTypeId.Meters },
@@ -289,13 +289,13 @@ namespace CaltaRia.Helpers
         {
             // An unknown code returns the value unchanged, with no conversion and no error, so a
             // wrong code shows up only as a wrong size.
-            if (!displayUnitsToForgetTypeIdMap.ContainsKey(unitMeasurement))
+            if (!displayUnitsToForgeTypeIdMap.ContainsKey(unitMeasurement))
             {
                 return value;
             }
 
             // Code -1 maps to Custom, which is handed to the converter like any other unit.
-            return ConvertToInternal(value, displayUnitsToForgetTypeIdMap[unitMeasurement]);
+            return ConvertToInternal(value, displayUnitsToForgeTypeIdMap[unitMeasurement]);
         }
     }
 }

@@ -137,7 +137,7 @@ public class CreateAirTerminalTests
     }
 
     [Fact]
-    public void LoadFamiles_AModuleWhoseFamilyFailsToLoadGetsNoConnectors()
+    public void LoadFamilies_AModuleWhoseFamilyFailsToLoadGetsNoConnectors()
     {
         UIApplication ui = TestHost.NewSession();
         Document doc = TestHost.NewFamilyDocument(ui);
@@ -149,7 +149,7 @@ public class CreateAirTerminalTests
         List<DocumentData> documents = alvifen.CreateFamiliesDocument(data);
         File.Delete(documents[1].PathToFile);
 
-        alvifen.LoadFamiles(documents, data);
+        alvifen.LoadFamilies(documents, data);
 
         // Module 2's connector is not put on module 1's family.
         Assert.Single(doc.Elements.OfType<Family>(), f => f != doc.OwnerFamily);
