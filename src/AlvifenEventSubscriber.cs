@@ -241,8 +241,8 @@ internal static class AlvifenEventSubscriber
         // CreatePushButton.
         IList<RibbonItem> ribbonItems = panels.FirstOrDefault().GetItems();
 
-        buildModelButton = ribbonItems.FirstOrDefault((button) => button.Name.Equals("CreateAirTerminalButton"));
-        refreshModelButton = ribbonItems.FirstOrDefault((button) => button.Name.Equals("RefreshTheUnitButton"));
+        buildModelButton = ribbonItems.FirstOrDefault((button) => button.Name.Equals(Constants.CREATE_BUTTON_NAME));
+        refreshModelButton = ribbonItems.FirstOrDefault((button) => button.Name.Equals(Constants.REFRESH_BUTTON_NAME));
     }
 
     #endregion

@@ -60,7 +60,7 @@ public class AlvifenExternalApplication: IExternalApplication
         {
             // Reading this property creates the folder if needed, so callers can write into it at
             // once.
-            string directory = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\CaltaRia";
+            string directory = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + Constants.TEMP_FOLDER_NAME;
             if (!Directory.Exists(directory))
             {
                 Directory.CreateDirectory(directory);
@@ -97,16 +97,16 @@ public class AlvifenExternalApplication: IExternalApplication
 
             // The name must match the one InitializeButtons looks up, or its availability is never
             // updated.
-            PushButton createButton = CreatePushButton(ribbonPanel, "CreateAirTerminalButton", Resource.RIBBON_CREATE_BUTTON_CAPTION, "open.bmp", typeof(CreateAirTerminalCommand))
+            PushButton createButton = CreatePushButton(ribbonPanel, Constants.CREATE_BUTTON_NAME, Resource.RIBBON_CREATE_BUTTON_CAPTION, "open.bmp", typeof(CreateAirTerminalCommand))
                 as PushButton;
             createButton.ToolTip = Resource.CREATE_BUTTON_TOOLTIP;
             // This string must be the full type name of AlvifenCommandAvailability, because Revit
             // resolves the type by name.
-            createButton.AvailabilityClassName = "CaltaRia.AlvifenCommandAvailability";
+            createButton.AvailabilityClassName = Constants.AVAILABILITY_CLASS_NAME;
 
             // This button gets no availability class, so its state comes only from the event
             // handlers.
-            _ = CreatePushButton(ribbonPanel, "RefreshTheUnitButton", Resource.RIBBON_REFRESH_BUTTON_CAPTION, "refresh.bmp", typeof(RefreshTheUnitCommand));
+            _ = CreatePushButton(ribbonPanel, Constants.REFRESH_BUTTON_NAME, Resource.RIBBON_REFRESH_BUTTON_CAPTION, "refresh.bmp", typeof(RefreshTheUnitCommand));
 
             return Result.Succeeded;
         }
@@ -154,7 +154,7 @@ public class AlvifenExternalApplication: IExternalApplication
             // Конфигурация файла логов
             FileTarget logfile = new FileTarget
             {
-                FileName = Path.Combine(TempDirectory, "Debug.log"),                // Задание пути к файлу
+                FileName = Path.Combine(TempDirectory, Constants.DEBUG_FILE_NAME),   // Задание пути к файлу
                 KeepFileOpen = false,                                               // Закрытие файла после каждой записи
                 Layout = "${longdate}|" +
                          "${level:uppercase=true}|" +                               // Вывод:    текущее время|

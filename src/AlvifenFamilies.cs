@@ -373,7 +373,7 @@ namespace CaltaRia
                         if (typeIds.Count != 0)
                         {
                             // Every instance is placed at the project origin.
-                            XYZ point = new XYZ(0, 0, 0);
+                            XYZ point = XYZ.Zero;
                             foreach (ElementId typeId in typeIds)
                             {
                                 symbol = family.Document.GetElement(typeId) as FamilySymbol;

@@ -21,9 +21,9 @@ internal static class AlvifenDocumentHelper
     /// </summary>
     private static XYZ[] coordinatesArray = new[]
     {
-        new XYZ(0, -1, 0),
-        new XYZ(0, 1, 0),
-        new XYZ(0, 0, 1)
+        -XYZ.BasisY,
+        XYZ.BasisY,
+        XYZ.BasisZ
     };
 
     /// <summary>

@@ -61,7 +61,7 @@ namespace CaltaRia.Helpers
 
             var plane = GetPlane(face);
 
-            double extrudeDepth = UnitsHelper.ConvertToInternal(1); // 1mm converted to internal units.
+            double extrudeDepth = UnitsHelper.ConvertToInternal(Constants.DOOR_THICKNESS_MM); // 1mm converted to internal units.
             var extrusion = CreateConnectorExtrusion(familyDocument, extrudeDepth, curveArray, plane);
 
             // Create door spacing
