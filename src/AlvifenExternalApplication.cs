@@ -84,11 +84,6 @@ public class AlvifenExternalApplication: IExternalApplication
     {
         try
         {
-            // Имя файла текущей сборки
-            string assemblyName = typeof(AlvifenExternalApplication).Assembly.Location;
-            // Директория сохранения dll-файла подключаемой сборки
-            string assemblyPathPanel = Path.GetDirectoryName(assemblyName);
-
             // Создаем вкладку
             application.CreateRibbonTab(Resource.RIBBON_TAB_NAME);
 
@@ -97,8 +92,7 @@ public class AlvifenExternalApplication: IExternalApplication
 
             // The name must match the one InitializeButtons looks up, or its availability is never
             // updated.
-            PushButton createButton = CreatePushButton(ribbonPanel, Constants.CREATE_BUTTON_NAME, Resource.RIBBON_CREATE_BUTTON_CAPTION, "open.bmp", typeof(CreateAirTerminalCommand))
-                as PushButton;
+            PushButton createButton = CreatePushButton(ribbonPanel, Constants.CREATE_BUTTON_NAME, Resource.RIBBON_CREATE_BUTTON_CAPTION, "open.bmp", typeof(CreateAirTerminalCommand));
             createButton.ToolTip = Resource.CREATE_BUTTON_TOOLTIP;
             // This string must be the full type name of AlvifenCommandAvailability, because Revit
             // resolves the type by name.

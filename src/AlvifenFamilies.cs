@@ -97,9 +97,8 @@ namespace CaltaRia
             foreach (ModuleEntity module in data.Modules)
             {
                 logger.Info($"Beginning to create module {module.ComponentID}.");
-                Document? familyDoc = null;
                 Dictionary<DoorEntity, Extrusion> doorGeometries = new Dictionary<DoorEntity, Extrusion>();
-                familyDoc = GetNewFamilyDocument();
+                Document familyDoc = GetNewFamilyDocument();
 
                 logger.Info("Creating module extrusion.");
                 Extrusion moduleGeometry;

@@ -146,8 +146,7 @@ public class CreateAirTerminalCommand : IExternalCommand
         {
             // Generic deserialisation wraps constructor errors, so the inner exception holds the
             // message to show.
-            var message = (exception?.InnerException as AlvifenException)?.Message ??
-                          exception.InnerException.Message;
+            var message = exception.InnerException.Message;
             System.Windows.Forms.MessageBox.Show(message,
                 Resource.ALVIFEN_ERROR, MessageBoxButtons.OK,  MessageBoxIcon.Error);
             logger.Error(exception);

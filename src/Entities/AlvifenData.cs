@@ -45,14 +45,11 @@ namespace CaltaRia.Entities
                     // Split by ";"
                     var splitLine = line.Split(';');
 
-                    var entityRegister = -1;
-                    var entityType = -1;
-
                     // A non-numeric first field leaves zero, which only reaches an entity if zero
                     // is an EntityType member; otherwise the line is ignored.
-                    int.TryParse(splitLine[0], out entityRegister);
+                    int.TryParse(splitLine[0], out var entityRegister);
                     // The second field is passed only to FaceEntity as its module id.
-                    int.TryParse(splitLine[1], out entityType);
+                    int.TryParse(splitLine[1], out var entityType);
 
                     // Entity constructors see the fields after the register code, so their index 0
                     // is the file's second field. Example: "2;7;..." gives arrData[0] = "7".

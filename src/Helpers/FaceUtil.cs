@@ -87,9 +87,9 @@ internal static class FaceUtil
             {
                 foreach (Face face in geomsolid.Faces)
                 {
-                    if (face is PlanarFace)
+                    if (face is PlanarFace planarFace)
                     {
-                        planarfaces.Add(face as PlanarFace);
+                        planarfaces.Add(planarFace);
                     }
                 }
             }

@@ -278,8 +278,7 @@ namespace CaltaRia.Helpers
         /// </summary>
         private static Plane GetPlane(PlanarFace planarFace)
         {
-            Plane? plane = null;
-            plane = Plane.Create(new Frame(planarFace.Origin, planarFace.XVector, planarFace.YVector, planarFace.FaceNormal));
+            Plane plane = Plane.Create(new Frame(planarFace.Origin, planarFace.XVector, planarFace.YVector, planarFace.FaceNormal));
 
             return plane;
         }
@@ -289,11 +288,10 @@ namespace CaltaRia.Helpers
         /// </summary>
         private static SketchPlane GetSketchPlane(Document document, XYZ origin)
         {
-            Plane? plane = null;
             XYZ xVector = XYZ.BasisX;
             XYZ yVector = XYZ.BasisY;
             XYZ normal = XYZ.BasisZ;
-            plane = Plane.Create(new Frame(origin, xVector, yVector, normal));
+            Plane plane = Plane.Create(new Frame(origin, xVector, yVector, normal));
             SketchPlane sketchPlane = SketchPlane.Create(document, plane);
 
             return sketchPlane;

@@ -29,7 +29,7 @@ namespace CaltaRia.Helpers
 
             // The name is scoped by the document title, so repeated calls in one document reuse
             // the same spacing material.
-            Material material = CreateMaterial(doc, $"{doc.Title}{"_"}{DEFAULT_MATERIAL_NAME}{"_Spacing"}", DEFAULT_SPACING_MATERIAL_R, DEFAULT_SPACING_MATERIAL_G, DEFAULT_SPACING_MATERIAL_B, DEFAULT_SPACING_MATERIAL_ALPHA);
+            Material material = CreateMaterial(doc, $"{doc.Title}_{DEFAULT_MATERIAL_NAME}_Spacing", DEFAULT_SPACING_MATERIAL_R, DEFAULT_SPACING_MATERIAL_G, DEFAULT_SPACING_MATERIAL_B, DEFAULT_SPACING_MATERIAL_ALPHA);
             return material;
         }
 

@@ -84,21 +84,15 @@ namespace CaltaRia.Helpers
         {
             if (!ParametersHelper.TryGetParameterGroup(property.Group, out var group))
             {
-                var message = Resource.GROUP_PARAMETER_INVALID_MESSAGE;
-
-                throw new InvalidParameterException(message, property.LineNumber);
+                throw new InvalidParameterException(Resource.GROUP_PARAMETER_INVALID_MESSAGE, property.LineNumber);
             }
 
             if (!ParametersHelper.TryGetParameterType(property.ParameterType, out var type))
             {
-                var message = Resource.PARAMETER_TYPE_INVALID_MESSAGE;
-
-                throw new InvalidParameterException(message, property.LineNumber);
+                throw new InvalidParameterException(Resource.PARAMETER_TYPE_INVALID_MESSAGE, property.LineNumber);
             }
 
-            var parameter = familyDocument.FamilyManager.AddParameter(property.Description, group, type, isInstance: false);
-
-            return parameter;
+            return familyDocument.FamilyManager.AddParameter(property.Description, group, type, isInstance: false);
         }
 
         /// <summary>

@@ -24,9 +24,7 @@ namespace CaltaRia.Reader
             if (!content.Any())
                 throw new ArgumentException(string.Format(Resource.FILE_IS_EMPTY_MESSAGE, Path.GetFileName(filePath)));
 
-            T outcome = Activator.CreateInstance(typeof(T), new object[] { content.ToArray() }) as T;
-
-            return outcome;
+            return Activator.CreateInstance(typeof(T), new object[] { content.ToArray() }) as T;
         }
 
         private static List<string> GetFileContent(string filePath)
