@@ -90,7 +90,7 @@ namespace CaltaRia
         /// <returns>Dictionary, where int is model id and string is path to temporary document</returns>
         public List<DocumentData> CreateFamiliesDocument(AlvifenData data)
         {
-            List<DocumentData> documentPathItemsModuleIds = new List<DocumentData>();
+            List<DocumentData> documentsData = new List<DocumentData>();
 
             // Each module gets its own family document; a module whose box cannot be built stops
             // the whole loop, and earlier temporary files stay on disk until the clean-up.
@@ -214,10 +214,10 @@ namespace CaltaRia
                 {
                     // Saving closes the family document, so it must happen after all geometry,
                     // properties and materials are set.
-                    documentPathItemsModuleIds.Add(new DocumentData(module.ComponentID, SaveAndCloseDocument(familyDoc)));
+                    documentsData.Add(new DocumentData(module.ComponentID, SaveAndCloseDocument(familyDoc)));
                 }
             }
-            return documentPathItemsModuleIds;
+            return documentsData;
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace CaltaRia.Entities
                     // is an EntityType member; otherwise the line is ignored.
                     int.TryParse(splitLine[0], out var entityRegister);
                     // The second field is passed only to FaceEntity as its module id.
-                    int.TryParse(splitLine[1], out var entityType);
+                    int.TryParse(splitLine[1], out var moduleId);
 
                     // Entity constructors see the fields after the register code, so their index 0
                     // is the file's second field. Example: "2;7;..." gives arrData[0] = "7".
@@ -63,7 +63,7 @@ namespace CaltaRia.Entities
                             modules.Add(new ModuleEntity(splitLine, lineCount));
                             break;
                         case EntityType.Connector:
-                            faces.Add(new FaceEntity(splitLine, entityType, lineCount));
+                            faces.Add(new FaceEntity(splitLine, moduleId, lineCount));
                             break;
                         case EntityType.Property:
                             properties.Add(new PropertyEntity(splitLine, lineCount));

@@ -21,22 +21,22 @@ namespace CaltaRia.Extensions
             {
                 // Rewinds so a stream that was just written to decodes from its first byte.
                 stream.Position = 0;
-                var bs = new BitmapImage();
-                bs.BeginInit();
+                var image = new BitmapImage();
+                image.BeginInit();
                 try
                 {
-                    bs.StreamSource = stream;
-                    bs.CacheOption = BitmapCacheOption.OnLoad;
+                    image.StreamSource = stream;
+                    image.CacheOption = BitmapCacheOption.OnLoad;
                 }
                 finally
                 {
                     // EndInit and Freeze run even if setting the source throws, so the image is
                     // never left mid-initialisation; a frozen image can cross threads.
-                    bs.EndInit();
-                    bs.Freeze();
+                    image.EndInit();
+                    image.Freeze();
                 }
 
-                return bs;
+                return image;
             }
         }
     }
