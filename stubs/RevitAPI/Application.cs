@@ -85,7 +85,6 @@ namespace Autodesk.Revit.DB
         private readonly List<Document> documents;
         internal DocumentSet(IEnumerable<Document> documents) { this.documents = new List<Document>(documents); }
         public bool IsEmpty => documents.Count == 0;
-        public int Size => documents.Count;
         public IEnumerator<Document> GetEnumerator() => documents.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -172,8 +172,6 @@ namespace Autodesk.Revit.DB
 
         public string GetName() => name;
 
-        public TransactionStatus GetStatus() => status;
-
         public TransactionStatus Start()
         {
             if (document.OpenTransaction is not null)
@@ -235,28 +233,20 @@ namespace Autodesk.Revit.DB
 
     public class FamilyParameter : Element
     {
-        internal FamilyParameter(Document document, string name, ForgeTypeId group, ForgeTypeId spec, bool isInstance) : base(document, name)
+        internal FamilyParameter(Document document, string name, ForgeTypeId spec) : base(document, name)
         {
             Definition = new Definition(name);
-            Group = group;
-            Spec = spec;
-            IsInstance = isInstance;
             StorageType = SpecTypeId.GetStorageType(spec);
         }
 
         public Definition Definition { get; }
         public StorageType StorageType { get; }
-        public bool IsInstance { get; }
-        internal ForgeTypeId Group { get; }
-        internal ForgeTypeId Spec { get; }
     }
 
     public class FamilyParameterSet : IEnumerable
     {
         private readonly List<FamilyParameter> parameters;
         internal FamilyParameterSet(IEnumerable<FamilyParameter> parameters) { this.parameters = parameters.ToList(); }
-        public int Size => parameters.Count;
-        public bool IsEmpty => parameters.Count == 0;
         public IEnumerator GetEnumerator() => parameters.GetEnumerator();
     }
 
@@ -267,7 +257,6 @@ namespace Autodesk.Revit.DB
         internal FamilyType(string name) { Name = name; }
 
         public string Name { get; }
-        public bool HasValue(FamilyParameter parameter) => values.ContainsKey(parameter);
         public double? AsDouble(FamilyParameter parameter) => Values(parameter) as double?;
         public int? AsInteger(FamilyParameter parameter) => Values(parameter) as int?;
         public string AsString(FamilyParameter parameter) => Values(parameter) as string;
@@ -279,7 +268,6 @@ namespace Autodesk.Revit.DB
         private readonly List<FamilyType> types;
         internal FamilyTypeSet(IEnumerable<FamilyType> types) { this.types = types.ToList(); }
         public int Size => types.Count;
-        public bool IsEmpty => types.Count == 0;
         public IEnumerator GetEnumerator() => types.GetEnumerator();
     }
 
@@ -313,7 +301,7 @@ namespace Autodesk.Revit.DB
         {
             if (string.IsNullOrEmpty(parameterName) || get_Parameter(parameterName) is not null)
                 throw new ArgumentException($"The parameter name '{parameterName}' is empty or already in use.");
-            return new FamilyParameter(document, parameterName, groupTypeId, specTypeId, isInstance);
+            return new FamilyParameter(document, parameterName, specTypeId);
         }
 
         public FamilyType NewType(string typeName)

@@ -101,7 +101,6 @@ namespace Autodesk.Revit.DB
         public Definition Definition { get; }
         public StorageType StorageType { get; }
         internal BuiltInParameter BuiltIn { get; }
-        public bool HasValue => value is not null;
 
         public double AsDouble() => value is double d ? d : 0;
         public int AsInteger() => value is int i ? i : 0;

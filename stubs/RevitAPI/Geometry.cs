@@ -154,7 +154,6 @@ namespace Autodesk.Revit.DB
         private readonly List<Curve> items = new List<Curve>();
         public void Append(Curve curve) => items.Add(curve);
         public Curve this[int index] => items[index];
-        public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public IEnumerator<Curve> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -165,7 +164,6 @@ namespace Autodesk.Revit.DB
         private readonly List<CurveArray> items = new List<CurveArray>();
         public void Append(CurveArray curveArray) => items.Add(curveArray);
         public CurveArray this[int index] => items[index];
-        public int Size => items.Count;
         public bool IsEmpty => items.Count == 0;
         public IEnumerator<CurveArray> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -253,9 +251,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Face> items;
         internal FaceArray(IEnumerable<Face> faces) { items = faces.ToList(); }
-        public Face this[int index] => items[index];
         public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public IEnumerator<Face> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -42,8 +42,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Field GetField(string fieldName) => fields.FirstOrDefault(f => f.FieldName == fieldName);
 
-        public IList<Field> ListFields() => fields.ToList();
-
         internal static Schema Register(Guid guid, string name, List<Field> fields)
         {
             if (!registered.ContainsKey(guid)) registered[guid] = new Schema(guid, name, fields);

@@ -53,9 +53,8 @@ namespace Autodesk.Revit.UI
         /// <summary>Makes the document the active UI document and raises ViewActivated for its view.</summary>
         internal void Activate(Document document)
         {
-            View previous = ActiveUIDocument?.ActiveView;
             ActiveUIDocument = new UIDocument(document);
-            ApplicationServices.Application.RaiseEvent(this, ViewActivated, new ViewActivatedEventArgs(previous, document.ActiveView));
+            ApplicationServices.Application.RaiseEvent(this, ViewActivated, new ViewActivatedEventArgs(document.ActiveView));
         }
     }
 
@@ -203,8 +202,7 @@ namespace Autodesk.Revit.UI.Events
 
     public class ViewActivatedEventArgs : EventArgs
     {
-        internal ViewActivatedEventArgs(View previous, View current) { PreviousActiveView = previous; CurrentActiveView = current; }
-        public View PreviousActiveView { get; }
+        internal ViewActivatedEventArgs(View current) { CurrentActiveView = current; }
         public View CurrentActiveView { get; }
         public Document Document => CurrentActiveView.Document;
     }
