@@ -39,7 +39,7 @@ namespace Autodesk.Revit.DB
 
             foreach (CurveArray loop in profile)
             {
-                XYZ centroid = Centroid(loop);
+                XYZ centroid = Centroid(Points(loop));
                 foreach (Curve curve in loop)
                 {
                     if (curve is Line line)
@@ -68,7 +68,7 @@ namespace Autodesk.Revit.DB
 
             CurveArray loop0 = profile[0];
             List<XYZ> outline = Points(loop0);
-            XYZ centroid = Centroid(loop0);
+            XYZ centroid = Centroid(outline);
             XYZ planeNormal = NewellNormal(outline);
             XYZ first = loop0[0] is Line l ? l.Direction : null;
             XYZ k = axis.Direction, o = axis.Origin;
@@ -94,11 +94,7 @@ namespace Autodesk.Revit.DB
 
         private static List<XYZ> Points(CurveArray loop) => loop.SelectMany(c => c.Tessellate()).ToList();
 
-        private static XYZ Centroid(CurveArray loop)
-        {
-            List<XYZ> pts = Points(loop);
-            return pts.Aggregate(XYZ.Zero, (s, p) => s + p) / pts.Count;
-        }
+        private static XYZ Centroid(List<XYZ> pts) => pts.Aggregate(XYZ.Zero, (s, p) => s + p) / pts.Count;
 
         /// <summary>The vector with its component along d removed, normalised; any perpendicular if that leaves nothing.</summary>
         private static XYZ Perpendicular(XYZ v, XYZ d)
