@@ -33,12 +33,6 @@ public class CreateAirTerminalTests
 
     private static void AssertXyz(XYZ expected, XYZ actual) => Assert.True(expected.IsAlmostEqualTo(actual), $"{expected} != {actual}");
 
-    private static void InTransaction(Document doc, Action action)
-    {
-        using var tx = new Transaction(doc, "test");
-        tx.Start(); action(); tx.Commit();
-    }
-
     [Fact]
     public void CreateAirTerminal_BuildsFamiliesConnectorsMaterialsParametersAndSchema()
     {
@@ -271,12 +265,12 @@ public class CreateAirTerminalTests
         Document doc = TestHost.NewFamilyDocument(TestHost.NewSession());
         Family family = doc.OwnerFamily;
 
-        InTransaction(doc, () => SchemaHelper.SetFamilyEntity(family, "A.altf"));
-        InTransaction(doc, () => SchemaHelper.UpdateFamilyEntity(family, "B.altf", new List<int> { 1, 2 }));
+        TestHost.InTransaction(doc, () => SchemaHelper.SetFamilyEntity(family, "A.altf"));
+        TestHost.InTransaction(doc, () => SchemaHelper.UpdateFamilyEntity(family, "B.altf", new List<int> { 1, 2 }));
         Assert.Equal("B.altf", SchemaHelper.GetFamilySchemaFilePath(family));
         Assert.Equal(new[] { 1, 2 }, SchemaHelper.GetFamilySchemaElementsId(family));
 
-        InTransaction(doc, () => SchemaHelper.UpdateFamilyEntity(family, "B.altf", new List<int> { 3 }));
+        TestHost.InTransaction(doc, () => SchemaHelper.UpdateFamilyEntity(family, "B.altf", new List<int> { 3 }));
         Assert.Equal(new[] { 3 }, SchemaHelper.GetFamilySchemaElementsId(family));
     }
 }

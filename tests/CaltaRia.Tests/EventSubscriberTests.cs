@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
 using CaltaRia.Helpers;
+using CaltaRia.Properties;
 using Xunit;
 
 namespace CaltaRia.Tests;
@@ -20,11 +21,11 @@ public sealed class SubscribedSession
         Session = TestHost.NewSession();
         var controlled = new UIControlledApplication(Session);
         AlvifenEventSubscriber.SubscribeEventsToApp(controlled);
-        controlled.CreateRibbonTab("Mechanical");
-        RibbonPanel panel = controlled.CreateRibbonPanel("Mechanical", "Alvifen");
+        controlled.CreateRibbonTab(Resource.RIBBON_TAB_NAME);
+        RibbonPanel panel = controlled.CreateRibbonPanel(Resource.RIBBON_TAB_NAME, Resource.RIBBON_PANEL_NAME);
         string assembly = typeof(AlvifenEventSubscriber).Assembly.Location;
-        Create = panel.AddItem(new PushButtonData("CreateAirTerminalButton", "Create", assembly, "CaltaRia.Commands.CreateAirTerminalCommand"));
-        Validate = panel.AddItem(new PushButtonData("RefreshTheUnitButton", "Validate", assembly, "CaltaRia.Commands.RefreshTheUnitCommand"));
+        Create = panel.AddItem(new PushButtonData(Constants.CREATE_BUTTON_NAME, "Create", assembly, "CaltaRia.Commands.CreateAirTerminalCommand"));
+        Validate = panel.AddItem(new PushButtonData(Constants.REFRESH_BUTTON_NAME, "Validate", assembly, "CaltaRia.Commands.RefreshTheUnitCommand"));
     }
 
     public UIApplication Session { get; }
@@ -53,13 +54,8 @@ public class EventSubscriberTests : IClassFixture<SubscribedSession>
 
     public enum Kind { Project, Family, FamilyWithSchema }
 
-    private static void WriteSchema(Document document)
-    {
-        using var transaction = new Transaction(document, "schema");
-        transaction.Start();
-        SchemaHelper.SetFamilyEntity(document.OwnerFamily, "x.altf");
-        transaction.Commit();
-    }
+    private static void WriteSchema(Document document) =>
+        TestHost.InTransaction(document, () => SchemaHelper.SetFamilyEntity(document.OwnerFamily, "x.altf"));
 
     [Theory]
     [InlineData(Kind.Project, false, false)]

@@ -32,6 +32,14 @@ internal static class TestHost
         return document;
     }
 
+    public static void InTransaction(Document document, Action action)
+    {
+        using var transaction = new Transaction(document, "test");
+        transaction.Start();
+        action();
+        transaction.Commit();
+    }
+
     /// <summary>Writes the lines to a new temporary .altf file and returns its path.</summary>
     public static string WriteInput(params string[] lines)
     {
